@@ -46,12 +46,12 @@ public abstract class BaseDTO : IEquatable<BaseDTO>
     }
 
     /// <summary>
-    /// This hash is based on the reference, so two objects with the same id can still hash
-    /// differently in dictionaries and sets.
+    /// This hash is based on the id, as Equals is, so equal objects hash alike in dictionaries and
+    /// sets.
     /// </summary>
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return id.GetHashCode();
     }
 
     public override string ToString()

@@ -71,7 +71,7 @@ public class EquipSlot : MonoBehaviour
                 // without a skeleton.
                 if (skeleton == null)
                 {
-                    Debug.LogWarning("EquipSlot: Skeleton structure is required for slot of type Skinned_Separate");
+                    Debug.LogWarning("EquipSlot: Skeleton structure is required for slot of type Skinned_Replace");
                     return false;
                 }
 

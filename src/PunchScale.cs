@@ -36,13 +36,12 @@ public class PunchScale : MonoBehaviour
             tween.restart(true);
     }
 
-    /// <summary>
-    /// Start creates the tween, so destroying before Start has run makes tween.destroy throw on
-    /// null.
-    /// </summary>
     void OnDestroy()
     {
-        Go.removeTween(tween);
-        tween.destroy();
+        if (tween != null)
+        {
+            Go.removeTween(tween);
+            tween.destroy();
+        }
     }
 }

@@ -10,11 +10,11 @@ public class SongsDatabase : SingletonMonoBehaviour<SongsDatabase>
     public List<Dictionary<string, string>> songsList = new List<Dictionary<string, string>>();
 
     /// <summary>
-    /// Appends the songs listed under the root child named levelDiff. songsList is never cleared,
-    /// so repeated loads add duplicates.
+    /// Replaces songsList with the songs listed under the root child named levelDiff.
     /// </summary>
     public void Load(string levelDiff)
     {
+        songsList.Clear();
         try
         {
             var xDoc = XDocument.Parse(songsAssetXml.text);

@@ -80,9 +80,11 @@ public static class Tweenings
             pos.z = Vector3.Distance(tweenCamera.transform.position, target.transform.position);
         }
 
-        // This replaces pos entirely, so the depth calculated above is discarded; the depth used
-        // is the target's own z.
-        pos = CalculatePosition(tweenCamera, GetScreenBorderCoordinatesForTarget(target.transform, side), worldSpace);
+        // In world space the border point takes the depth calculated above, so it converts at the
+        // target's distance from the camera.
+        Vector3 border = GetScreenBorderCoordinatesForTarget(target.transform, side);
+        if (worldSpace) border.z = pos.z;
+        pos = CalculatePosition(tweenCamera, border, worldSpace);
 
         // The distance is added after any conversion, so it is measured in world units for world
         // space and in pixels otherwise.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DiscoInGameCamera : MonoBehaviour
+{
+    public Transform target;
+}

@@ -49,7 +49,8 @@ public class SongsTests
     [Fact]
     public void ConverterWritesNotesThatLoadBackWithTheSameTimes()
     {
-        string work = TestScene.DataDir("Notes/Easy1.xml", "<Chapters />");
+        string work = TestScene.DataDir();
+        Directory.CreateDirectory(Path.Combine(work, "Resources", "Notes"));
         string cwd = Environment.CurrentDirectory;
         try
         {

@@ -68,8 +68,6 @@ public class GoTween : AbstractGoTween
 
     internal override float tick(float deltaTime)
     {
-        if (!target)
-            return 0;
         Begin();
         elapsed += deltaTime;
         if (config.iterations >= 0 && elapsed >= duration * config.iterations)

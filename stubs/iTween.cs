@@ -36,8 +36,8 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.from = from;
         tween.to = to;
-        tween.duration = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1;
-        tween.easeType = args.ContainsKey("easeType") ? (EaseType)args["easeType"] : EaseType.linear;
+        tween.duration = System.Convert.ToSingle(args["time"]);
+        tween.easeType = (EaseType)args["easeType"];
     }
 
     void Update()

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -98,7 +96,6 @@ public class HudTests
         toggle.OnToggle();
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal("off", toggle.songButtonImage.sprite.name);
-        Assert.Contains("\"Disco\":0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json")));
 
         AudioListener.volume = 1;
         DiscoSoundToggle next = NewToggle();

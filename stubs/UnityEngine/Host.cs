@@ -2,7 +2,6 @@
 // calls Awake, OnEnable, Start, Update, OnDisable and OnDestroy by name as Unity does, and runs
 // frames with their Invokes and coroutines. RunFrame is the one call a host makes.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;

@@ -76,7 +76,6 @@ namespace UnityEngine
 
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -264,7 +263,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -301,10 +300,8 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 local = (parentTransform == null ? point : parentTransform.InverseTransformPoint(point)) - localPosition;
-            return new Vector3(Divide(local.x, localScale.x), Divide(local.y, localScale.y), Divide(local.z, localScale.z));
+            return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
         }
-
-        private static float Divide(float value, float scale) { return scale == 0 ? 0 : value / scale; }
 
         internal void MoveTo(Transform other)
         {

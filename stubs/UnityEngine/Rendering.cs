@@ -1,7 +1,6 @@
 // Stand-in for Unity's rendering and animation components: Camera (an orthographic projection, no
 // drawing), Canvas, RenderMode, Renderer, SkinnedMeshRenderer, SpriteRenderer and Animator (integer
 // parameters, and the state machine behaviours it calls when a state machine is entered).
-using System;
 
 namespace UnityEngine
 {

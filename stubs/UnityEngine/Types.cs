@@ -15,8 +15,6 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0, 0); } }
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
     }
 
     public struct Vector3
@@ -99,7 +97,7 @@ namespace UnityEngine
         private static readonly System.Random generator = new System.Random();
 
         /// <summary>An int from min up to, not including, max.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+        public static int Range(int min, int max) { return generator.Next(min, max); }
     }
 
     public static class Debug
@@ -109,7 +107,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
     }
@@ -118,7 +115,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public static class Screen
@@ -142,7 +139,7 @@ namespace UnityEngine
     {
         /// <summary>The folder holding Resources/: the program's folder unless the host sets it.</summary>
         public static string dataPath { get; set; } = AppContext.BaseDirectory;
-        public static string persistentDataPath { get; set; } = AppContext.BaseDirectory;
+        public static string persistentDataPath { get; } = AppContext.BaseDirectory;
 
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 

@@ -21,11 +21,7 @@ namespace UnityEngine.UI
     {
         private Material graphicMaterial;
 
-        public Material material
-        {
-            get { return graphicMaterial ?? (graphicMaterial = new Material()); }
-            set { graphicMaterial = value; }
-        }
+        public Material material { get { return graphicMaterial ?? (graphicMaterial = new Material()); } }
 
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
 

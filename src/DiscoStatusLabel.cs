@@ -21,7 +21,7 @@ public class DiscoStatusLabel : MonoBehaviour
     /// </summary>
     public void ChangeLabel(int label) {
         // This fades the image back in after an earlier HideLabel or FadeOutLabel.
-        gameObject.GetComponent<Image>().CrossFadeAlpha(255, 0.5f, false);
+        gameObject.GetComponent<Image>().CrossFadeAlpha(1, 0.5f, false);
         gameObject.GetComponent<Image>().sprite = multiplierStatuses[label];
 
         // Invoke looks the method up by name, so renaming FadeOutLabel breaks this without an

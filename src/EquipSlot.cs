@@ -169,7 +169,8 @@ public class EquipSlot : MonoBehaviour
 
     /// <summary>
     /// Builds a new object under the slot with one SkinnedMeshRenderer per renderer in the item
-    /// prefab. Each renderer's bones are matched to the character's skeleton by name.
+    /// prefab; an object holds one renderer, so each after the first goes on a child object. Each
+    /// renderer's bones are matched to the character's skeleton by name.
     /// </summary>
     private GameObject StitchItem(TransformCatalog skeleton, GameObject goItem)
     {
@@ -202,8 +203,16 @@ public class EquipSlot : MonoBehaviour
                 new_bones[bone_index] = boneT;
             }
 
+            GameObject rendererObject = prefabObject;
+            if (i > 0)
+            {
+                rendererObject = new GameObject(smr.name);
+                rendererObject.transform.SetParent(prefabObject.transform, false);
+                rendererObject.layer = this.gameObject.layer;
+            }
+
             // Create new SkinnedMeshRenderer component
-            SkinnedMeshRenderer skin_renderer = prefabObject.AddComponent<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer skin_renderer = rendererObject.AddComponent<SkinnedMeshRenderer>();
             skin_renderer.bones = new_bones;
             skin_renderer.sharedMesh = smr.sharedMesh;
             skin_renderer.sharedMaterials = smr.sharedMaterials;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class EquipmentManager : MonoBehaviour
@@ -10,17 +11,25 @@ public class EquipmentManager : MonoBehaviour
 
     public CharacterEquipment equipment;
 
+    /// <summary>
+    /// The change event reports the item's slot and the incompatible slots it emptied.
+    /// </summary>
     public bool Equip(EquipableItem item)
     {
         bool success = EquipItem(item);
         if (success)
-            InvokeChangeEvent(item.equipSlot);
+        {
+            List<EQUIP_SLOT> changedSlots = new List<EQUIP_SLOT> { item.equipSlot };
+            if (item.incompatibleSlots != null)
+                changedSlots.AddRange(item.incompatibleSlots);
+            InvokeChangeEvent(changedSlots.ToArray());
+        }
         return success;
     }
 
     /// <summary>
-    /// The change event fires only if every item equipped. Slots of failed items keep the default
-    /// first enum value in changedSlots.
+    /// The change event fires only if every item equipped, with each item's slot and the
+    /// incompatible slots it emptied.
     /// </summary>
     public void SetEquipment(EquipableItem[] items)
     {
@@ -28,18 +37,22 @@ public class EquipmentManager : MonoBehaviour
             return;
 
         bool success = true;
-        EQUIP_SLOT[] changedSlots = new EQUIP_SLOT[items.Length];
+        List<EQUIP_SLOT> changedSlots = new List<EQUIP_SLOT>();
         for (int i = 0; i < items.Length; i++)
         {
             EquipableItem item = items[i];
             bool itemSuccess = EquipItem(item);
             success &= itemSuccess;
             if(itemSuccess)
-                changedSlots[i] = item.equipSlot;
+            {
+                changedSlots.Add(item.equipSlot);
+                if (item.incompatibleSlots != null)
+                    changedSlots.AddRange(item.incompatibleSlots);
+            }
         }
 
 		if (success)
-			InvokeChangeEvent(changedSlots);
+			InvokeChangeEvent(changedSlots.ToArray());
     }
 
     /// <summary>

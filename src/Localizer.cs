@@ -85,6 +85,8 @@ public class Localizer : SingletonMonoBehaviour<Localizer>
             case SystemLanguage.English: return enFont;
             case SystemLanguage.Bulgarian: return bgFont;
             case SystemLanguage.Chinese: return zhFont;
+            case SystemLanguage.ChineseSimplified: return zhFont;
+            case SystemLanguage.ChineseTraditional: return zhFont;
             case SystemLanguage.Korean: return krFont;
             case SystemLanguage.Japanese: return jpFont;
             case SystemLanguage.Italian: return itFont;

@@ -7,7 +7,7 @@ public static class PhysicsUtils
     /// </summary>
     public static class Layer
     {
-        public const int IgnoreRaycast = 1 << 3;
+        public const int IgnoreRaycast = 1 << 2;
         public const int Water = 1 << 4;
         public const int UI = 1 << 5;
 

@@ -135,6 +135,21 @@ public class CharacterTests : IDisposable
         Assert.Null(top.GetItem());
         Assert.Equal(0, top.transform.childCount);
         Assert.True(Mesh(top).enabled);
+        Assert.Equal(new[] { EQUIP_SLOT.Chest_Long, EQUIP_SLOT.Chest_Short }, changes.Last());
+    }
+
+    [Fact]
+    public void SkinnedItemsStitchEveryRenderer()
+    {
+        Application.dataPath = TestScene.DataDir("Items_3d/Wafi/Female/Chest/WF_Suit.prefab", "{ \"name\": \"WF_Suit\", \"components\": { \"ItemSettings\": { \"renderType\": \"Skinned_Separate\" } }, \"children\": ["
+            + "{ \"name\": \"Jacket\", \"components\": { \"SkinnedMeshRenderer\": { \"bones\": [\"Chest\"] } } },"
+            + "{ \"name\": \"Trousers\", \"components\": { \"SkinnedMeshRenderer\": { \"bones\": [\"Hips\"] } } } ] }");
+
+        Assert.True(manager.Equip(Item(7, "Suit", EQUIP_SLOT.Chest_Long)));
+
+        SkinnedMeshRenderer[] stitched = dress.transform.GetChild(0).gameObject.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+        Assert.Equal(new[] { "Chest", "Hips" }, stitched.Select(r => r.bones[0].name));
+        Assert.Same(character.transform.GetChild(0), stitched[1].bones[0]);
     }
 
     [Fact]
@@ -162,8 +177,8 @@ public class CharacterTests : IDisposable
     [Fact]
     public void SetEquipmentRaisesTheEventOnlyWhenEveryItemWentOn()
     {
-        manager.SetEquipment(new[] { Item(1, "Cap", EQUIP_SLOT.Head), Item(2, "Top", EQUIP_SLOT.Chest_Short) });
-        Assert.Equal(new[] { EQUIP_SLOT.Head, EQUIP_SLOT.Chest_Short }, changes.Single());
+        manager.SetEquipment(new[] { Item(1, "Cap", EQUIP_SLOT.Head), Item(2, "Top", EQUIP_SLOT.Chest_Short, EQUIP_SLOT.Chest_Long) });
+        Assert.Equal(new[] { EQUIP_SLOT.Head, EQUIP_SLOT.Chest_Short, EQUIP_SLOT.Chest_Long }, changes.Single());
 
         TestScene.Console(() => manager.SetEquipment(new[] { Item(3, "Dress", EQUIP_SLOT.Chest_Long), Item(4, "Missing", EQUIP_SLOT.Head) }));
         Assert.Single(changes);

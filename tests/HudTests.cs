@@ -66,7 +66,10 @@ public class HudTests
         localizer.SetSecondaryLanguage(SystemLanguage.French);
         Assert.Same(enFont, localizer.GetAppFont());
         UnityEngine.Object.Destroy(localizer.gameObject);
-        NewLocalizer();
+        localizer = NewLocalizer();
+        localizer.zhFont = new Font();
+        Assert.Same(localizer.zhFont, localizer.GetFontForLanguage(SystemLanguage.ChineseSimplified));
+        Assert.Same(localizer.zhFont, localizer.GetFontForLanguage(SystemLanguage.ChineseTraditional));
 
         Assert.Equal("Willkommen, Tina!", Localizer.GetStringS("welcome", "Tina"));
         Assert.Same(deFont, Localizer.GetAppFontS());
@@ -112,12 +115,12 @@ public class HudTests
 
         label.ChangeLabel(1);
         Assert.Equal("x3", label.GetComponent<Image>().sprite.name);
-        Assert.Equal(255, renderer.GetAlpha());
+        Assert.Equal(1, renderer.GetAlpha());
         TestScene.Frames(0.7f);
         Assert.Equal(0.7f, label.transform.localScale.x, 1);
         TestScene.Frames(0.8f);
         Assert.Equal(1f, label.transform.localScale.x, 1);
-        Assert.Equal(255, renderer.GetAlpha());
+        Assert.Equal(1, renderer.GetAlpha());
         TestScene.Frames(1.6f);
         Assert.Equal(1f, label.transform.localScale.x, 3);
         Assert.Equal(0, renderer.GetAlpha());

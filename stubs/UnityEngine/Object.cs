@@ -138,6 +138,13 @@ namespace UnityEngine
                 return transform;
             }
 
+            // As in Unity, an object holds one renderer: a second is refused with null.
+            if (typeof(Renderer).IsAssignableFrom(type) && GetComponent(typeof(Renderer)) != null)
+            {
+                Debug.LogError("Can't add component '" + type.Name + "' to " + name + ": it already has a renderer");
+                return null;
+            }
+
             Component c = (Component)Activator.CreateInstance(type);
             UnityHost.FillArrays(c);
             Attach(c);

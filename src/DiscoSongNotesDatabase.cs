@@ -34,7 +34,6 @@ public class DiscoSongNotesDatabase : SingletonMonoBehaviour<DiscoSongNotesDatab
 		// filter still take a number.
 		counter = 0;
         notesList.Clear();
-        notesAssetXml = new TextAsset();
         notesAssetXml = Resources.Load("Notes/" + controller.levelDiff + controller.songIndex, typeof(TextAsset)) as TextAsset;
         if (notesAssetXml == null)
             return;
